@@ -34,6 +34,7 @@ namespace CancelChapeDBPwd
                 // that changes the password.
                 _cnnstring.ConnectionString = connectionCshape;
                 _cnn.Open();
+                _cnn.Close();
             }
             catch (Exception ex)
             {
