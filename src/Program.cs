@@ -22,17 +22,17 @@ namespace CancelChapeDBPwd
             }
         }
 
-        private static void InitialSQLite(string connectionCshape)
+        private static void InitialSQLite(string connectionString)
         {
             try
             {
                 _fact = SQLiteFactory.Instance;
                 _cnn = _fact.CreateConnection();
-                _cnn.ConnectionString = connectionCshape;
+                _cnn.ConnectionString = connectionString;
                 _cnnstring = _fact.CreateConnectionStringBuilder();
                 // Only this parsed copy of the argument is used afterwards to build the connection
                 // that changes the password.
-                _cnnstring.ConnectionString = connectionCshape;
+                _cnnstring.ConnectionString = connectionString;
                 _cnn.Open();
                 _cnn.Close();
             }
